@@ -82,10 +82,9 @@ public class EndPanel : MonoBehaviour, IShowPromo
                 _progressToAdd += (scoreTemp + lvlScore) / (float) PlayerData.GetExpByLvl(currLv);
                 break;
             }
-            currLv++;
-            // Counted against the next level's size, which differs from the size used for the
-            // final partial step.
+            // Each full level crossed counts against its own size.
             _progressToAdd += lvlScore / (float)PlayerData.GetExpByLvl(currLv);
+            currLv++;
         }
 
         _scoreAnimTimer = ScoreAnimTime;

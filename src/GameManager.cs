@@ -208,6 +208,7 @@ public class GameManager : MonoBehaviour, IShowVideo
 
     public void SenseChanged(float value)
     {
+        PlayerData.ControlsSense = value;
         SetSense();
     }
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// Round states. The pause and shop buttons pass these as ints to GameManager.SwitchState.
+/// </summary>
+public enum GameState
+{
+    Game,
+    Shop,
+    Pause
+}
