@@ -314,7 +314,7 @@ namespace UnityEngine
                 Load();
         }
 
-        internal static IEnumerable<T> Live<T>() => All.Where(o => !o.destroyed).SelectMany(o => o.GetComponents<T>()).ToList();
+        internal static IEnumerable<T> Live<T>() => All.SelectMany(o => o.GetComponents<T>()).ToList();
 
         private static void Broadcast(string message)
         {
