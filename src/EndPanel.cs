@@ -58,8 +58,7 @@ public class EndPanel : MonoBehaviour, IShowPromo
 
         _endLabel.text = LocalizationManager.GetText(win ? LocalizationManager.TextItems.CTWin : LocalizationManager.TextItems.TerWin);
         _levelText.text = PlayerData.CurrentLevel.ToString();
-        float prog = PlayerData.CurrentLevelProgress;
-        _levelProgressSlider.SetValue(prog);
+        _levelProgressSlider.SetValue(PlayerData.CurrentLevelProgress);
         _scoreText.text = PlayerData.Score.ToString();
         _scoreCounter = PlayerData.Score;
         PlayerData.Score += _scoreToAdd;

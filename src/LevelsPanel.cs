@@ -34,10 +34,9 @@ public class LevelsPanel : MonoBehaviour, IShowPromo
         else
         {
             // Every locked name other than Level_2 gets the secret-map text.
-            string text = LocalizationManager.GetText(levelName == "Level_2"
+            _infoText.text = LocalizationManager.GetText(levelName == "Level_2"
                 ? LocalizationManager.TextItems.DustInfo
                 : LocalizationManager.TextItems.SecretInfo);
-            _infoText.text = text;
             _infoPanel.SetActive(true);
         }
 

@@ -92,8 +92,7 @@ public static class PlayerData
     public static WeaponData GetWeaponData(WeaponType weaponType)
     {
         // First throws if a type has no entry in the table.
-        var weaponData = _weaponData.First(w => w.Type == weaponType);
-        return weaponData;
+        return _weaponData.First(w => w.Type == weaponType);
     }
 
     public static int GetAmmo(WeaponType weaponType)
