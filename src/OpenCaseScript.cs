@@ -7,11 +7,11 @@ using UnityEngine.UI;
 /// </summary>
 public class OpenCaseScript : MonoBehaviour
 {
+    private const float WeaponChance = 0.15f;
     /// <summary>
     /// Item indices below WeaponStartIndex are points, key and case; from it on are weapons,
     /// matching ItemSprites, ItemNames and ItemColors order.
     /// </summary>
-    private const float WeaponChance = 0.15f;
     private const int WeaponStartIndex = 5;
     public Sprite[] ItemSprites;
     public LocalizationManager.TextItems[] ItemNames;
