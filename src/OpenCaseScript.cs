@@ -56,9 +56,9 @@ public class OpenCaseScript : MonoBehaviour
             // True on roughly 15% of draws.
             bool takeWeapon = Random.Range(0f, 1f) >= (1 - WeaponChance);
             int indexToSet = takeWeapon ? Random.Range(WeaponStartIndex, ItemSprites.Length) : Random.Range(0, WeaponStartIndex);
-            // Maps item index 5.. to WeaponType by adding 2, assuming Mp5 is the enum value two
-            // past the first; an owned weapon is swapped for a non-weapon prize.
-            if (takeWeapon && PlayerData.GotWeapon((WeaponType)(indexToSet - WeaponStartIndex + 2)))
+            // Maps item index WeaponStartIndex.. to WeaponType from Mp5 on; an owned weapon is
+            // swapped for a non-weapon prize.
+            if (takeWeapon && PlayerData.GotWeapon((WeaponType)(indexToSet - WeaponStartIndex + (int)WeaponType.Mp5)))
             {
                 indexToSet = Random.Range(0, WeaponStartIndex);
             }
@@ -147,7 +147,7 @@ public class OpenCaseScript : MonoBehaviour
     public void TakeItemBonus(int itemId)
     {
         // Indices 0-2 map to _scoreBonus 100, 500, 1000.
-        if (itemId < 3)
+        if (itemId < _scoreBonus.Length)
         {
             PlayerData.Score += _scoreBonus[itemId];
             MenuManager.Instance.OnWinItem(ItemSprites[itemId], _scoreBonus[itemId].ToString());
