@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour, IShowVideo
     [SerializeField] private UnityEngine.UI.Text _armorText;
     [SerializeField] private UnityEngine.UI.Text _bulletsText;
     [SerializeField] private WeaponButton[] _weaponButtons;
-    [SerializeField] private UnityStandardAssets.CrossPlatformInput.TouchPad _touchPad;
+    [SerializeField] private TouchPad _touchPad;
     private GameState _state;
 
     private int _kills = 0;
