@@ -14,10 +14,10 @@ public class ButtonChoseWeapon : MonoBehaviour, IPointerDown
     }
 
     /// <summary>
-    /// Re-parents the weapon under the hand bone so it follows the animation. The setWepon argument
+    /// Re-parents the weapon under the hand bone so it follows the animation. The setWeapon argument
     /// is ignored.
     /// </summary>
-    public void SetWeapon(GameObject weapon, bool setWepon)
+    public void SetWeapon(GameObject weapon, bool setWeapon)
     {
         weapon.SetActive(true);
         weapon.transform.parent = null;
