@@ -75,6 +75,16 @@ public class OpenCaseScript : MonoBehaviour
 
     private void OnDisable()
     {
+        // A roll cut short grants nothing, so its key and case come back and the music resumes.
+        if (_isRolling)
+        {
+            PlayerData.KeysCount++;
+            PlayerData.CaseCount++;
+            if (SoundManager.Instance)
+            {
+                SoundManager.Instance.MusicSource.UnPause();
+            }
+        }
         _isRolling = false;
         _startButton.interactable = true;
     }

@@ -66,6 +66,20 @@ public class MenuTests : Session
     }
 
     [Fact]
+    public void ClosingARollingRouletteGivesBackTheKeyAndCaseAndTheMusic()
+    {
+        PlayerData.CaseCount = 1;
+        PlayerData.KeysCount = 1;
+        SoundManager.Instance.MusicSource.Play();
+        Do("tap Cases", "tap Open", "tap Start", "wait 1");
+        Assert.False(SoundManager.Instance.MusicSource.isPlaying);
+        Object("Roulette").SetActive(false);
+        Assert.Equal(1, PlayerData.KeysCount);
+        Assert.Equal(1, PlayerData.CaseCount);
+        Assert.True(SoundManager.Instance.MusicSource.isPlaying);
+    }
+
+    [Fact]
     public void WithNoKeyOnlyAWatchedVideoGrantsOne()
     {
         PlayerData.CaseCount = 1;
